@@ -44,6 +44,7 @@ public class ZombiController : MonoBehaviour {
 			Health = gm.healthIncreaseMultiplier * gm.DaysNumber * gm.zombieBossHpMultiplier;
 			// Set to the starting health so the boss bar begins full.
 			gm.BossHP.maxValue = Health;
+			gm.BossHP.value = Health;
 		} else {
 			Health = gm.healthIncreaseMultiplier * gm.DaysNumber;
 		}
