@@ -67,6 +67,9 @@ public static class Host {
 	public static Button[] WeaponButtons (GM gm) =>
 		Enumerable.Range (0, gm.weaponList.childCount).Select (i => gm.weaponList.GetChild (i).GetComponent<Button> ()).ToArray ();
 
+	public static string Label (Button b) => b.transform.GetChild (2).GetComponent<Text> ().text;
+	public static bool Green (Button b) => b.GetComponent<Image> ().color.r == 0;
+
 	public static string Status () {
 		var s = new StringBuilder ();
 		GM gm = Object.FindObjectOfType<GM> ();
@@ -86,7 +89,7 @@ public static class Host {
 		}
 		Button[] buttons = WeaponButtons (gm);
 		for (int i = 0; i < buttons.Length; i++)
-			s.AppendLine ($"  [{i}] {buttons [i].transform.GetChild (2).GetComponent<Text> ().text}{(buttons [i].GetComponent<Image> ().color.r == 0 ? " (green)" : "")}");
+			s.AppendLine ($"  [{i}] {Label (buttons [i])}{(Green (buttons [i]) ? " (green)" : "")}");
 		return s.AppendLine (gm.profile.text).ToString ();
 	}
 

@@ -31,7 +31,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in behaviours)
 				if (b.enabled && b.gameObject.live && started.Contains (b)) b.Send ("Update");
 
-			List<BoxCollider2D> boxes = Object.Live<BoxCollider2D> ().Where (b => b.enabled).ToList ();
+			List<BoxCollider2D> boxes = BoxCollider2D.Enabled ();
 			var now = new HashSet<(BoxCollider2D, BoxCollider2D)> ();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
@@ -92,6 +92,8 @@ namespace UnityEngine {
 	public class BoxCollider2D : Collider2D {
 		public Vector2 size = new Vector2 (1, 1);
 
+		internal static List<BoxCollider2D> Enabled () => Object.Live<BoxCollider2D> ().Where (b => b.enabled).ToList ();
+
 		internal bool Overlaps (BoxCollider2D o) {
 			Vector3 p = transform.position, q = o.transform.position;
 			return Math.Abs (p.x - q.x) * 2 < size.x + o.size.x && Math.Abs (p.y - q.y) * 2 < size.y + o.size.y;
@@ -111,7 +113,7 @@ namespace UnityEngine {
 			float length = (float)Math.Sqrt (direction.x * direction.x + direction.y * direction.y);
 			float dx = direction.x / length, dy = direction.y / length;
 			RaycastHit2D hit = default;
-			foreach (BoxCollider2D b in Object.Live<BoxCollider2D> ().Where (b => b.enabled)) {
+			foreach (BoxCollider2D b in BoxCollider2D.Enabled ()) {
 				Vector3 c = b.transform.position;
 				float near = 0, far = distance;
 				if (Slab (origin.x, dx, c.x, b.size.x, ref near, ref far) && Slab (origin.y, dy, c.y, b.size.y, ref near, ref far)) {

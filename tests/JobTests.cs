@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -15,8 +14,8 @@ public class JobTests {
 	}
 	static ZombiController[] Zombies => Object.FindObjectsOfType<ZombiController> ();
 	static ZombiController Boss => Zombies.Single (z => z.zombieBoss);
-	static string Label (GM gm, int i) => Host.WeaponButtons (gm) [i].transform.GetChild (2).GetComponent<Text> ().text;
-	static bool Green (GM gm, int i) => Host.WeaponButtons (gm) [i].GetComponent<Image> ().color.r == 0;
+	static string Label (GM gm, int i) => Host.Label (Host.WeaponButtons (gm) [i]);
+	static bool Green (GM gm, int i) => Host.Green (Host.WeaponButtons (gm) [i]);
 
 	[Fact]
 	public void NewGameWipesTheSaveAndArmsFreshSoldiersWithPistols () {
