@@ -21,6 +21,7 @@ public class Player : MonoBehaviour {
 
 	public int currentAmmoCount;
 	bool isCanShoot;
+	bool isReloading;
 	Animation anim;
 	 
 	[Header("Характеристики персонажа")]
@@ -82,7 +83,7 @@ public class Player : MonoBehaviour {
 			ShootingBot();
 		}
 	
-		if (Input.GetMouseButton (0) && gm.player != null && gm.player.enabled && gm.player.isPlayer) {
+		if (Input.GetMouseButton (0) && isPlayer) {
 			// A z of 1 gives ScreenToWorldPoint a depth in front of the camera; a z of 0 would
 			// return the camera position.
 			Shooting(Input.mousePosition + new Vector3(0f, 0f, 1f));
@@ -221,10 +222,14 @@ public class Player : MonoBehaviour {
 		Weapons [wp.number].transform.GetChild (0).gameObject.SetActive (false);
 	}
 	IEnumerator Reloading(){
+		// One reload at a time: it is asked for on every frame while the clip is empty.
+		if (isReloading) yield break;
+		isReloading = true;
 		// The reduction is capped at 1 s. For example, ssList[7] = 4 turns a 1.5 s reload into
 		// 1.46 s.
 		yield return new WaitForSeconds (wp.reload - Mathf.Clamp(ssList [7]/100f, 0f, 1f));
 		currentAmmoCount = wp.shells;
+		isReloading = false;
 	}
 
 	/// <summary>

@@ -74,16 +74,21 @@ public class JobTests {
 	[Fact]
 	public void HeldMouseFiresAtTheZombieUnderTheCursor () {
 		GM gm = NewGame ();
-		gm.players [1].enabled = gm.players [2].enabled = false;
 		gm.player.accuracy = 30;
 		Vector3 at = Camera.main.WorldToScreenPoint (Boss.transform.position);
 		Host.Do ($"aim {at.x} {at.y}");
+		float[] bots = gm.players.Skip (1).Select (p => p.realbody.localEulerAngles.z).ToArray ();
 		Host.Do ("hold");
 		Host.Do ("run 1");
-		Host.Do ("release");
 		Assert.True (Boss.Health < gm.BossHP.maxValue);
 		Assert.True (gm.player.currentAmmoCount < 10);
 		Assert.NotEqual (0, gm.player.realbody.localEulerAngles.z);
+		Assert.Equal (bots, gm.players.Skip (1).Select (p => p.realbody.localEulerAngles.z));
+		// One reload at a time: a second after it, the clip is emptying again.
+		while (gm.player.currentAmmoCount > 0) Host.Do ("run 0.02");
+		Host.Do ("run 2");
+		Assert.InRange (gm.player.currentAmmoCount, 1, 8);
+		Host.Do ("release");
 	}
 
 	[Fact]
