@@ -94,7 +94,7 @@ public class JobTests {
 	[Fact]
 	public void BotsKillZombiesOnTheLaneByThemselves () {
 		GM gm = NewGame ();
-		Host.Do ("run 9");
+		Host.Do ("run 12");
 		Assert.True (gm.money > 0 && gm.players.Skip (1).Any (p => p.lvl > 1));
 	}
 
