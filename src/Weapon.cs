@@ -38,7 +38,7 @@ public class Weapon : MonoBehaviour {
 		"Sub-Machinegun", 
 		"Machinegun", 
 		"Shotgun" };
-	private int[] allBaseDanage = new int[6] {2, 
+	private int[] allBaseDamage = new int[6] {2, 
 		6,
 		3,
 		4,
@@ -81,7 +81,7 @@ public class Weapon : MonoBehaviour {
 		type = allTypes [a];
 		weaponName = allweaponNames [a];
 		animation = allAnimation [a];
-		baseDamage = allBaseDanage [a];
+		baseDamage = allBaseDamage [a];
 		// Rounded up. For example, base 6 × level 3 × coeff 1.2 = 21.6, which becomes 22.
 		Damage = Mathf.CeilToInt(baseDamage * level * gm.damageCoeff);
 		shells = allShells [a];
@@ -98,7 +98,7 @@ public class Weapon : MonoBehaviour {
 		type = allTypes [n];
 		weaponName = allweaponNames [n];
 		animation = allAnimation [n];
-		baseDamage = allBaseDanage [n];
+		baseDamage = allBaseDamage [n];
 		Damage = Mathf.CeilToInt(baseDamage * level * gm.damageCoeff);
 		shells = allShells [n];
 		reload = allReloads [n];
@@ -114,7 +114,7 @@ public class Weapon : MonoBehaviour {
 		type = allTypes [_number];
 		weaponName = allweaponNames [_number];
 		animation = allAnimation [_number];
-		baseDamage = allBaseDanage [_number];
+		baseDamage = allBaseDamage [_number];
 		Damage = Mathf.CeilToInt(baseDamage * level * gm.damageCoeff);
 		shells = allShells [_number];
 		reload = allReloads [_number];
