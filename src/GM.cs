@@ -67,7 +67,7 @@ public class GM : MonoBehaviour {
 		foreach (Player p in players) {
 			p.wp.isEquip = true;
 			p.weaponID = p.wp.ID;
-			p.ChangeWeapos (p.wp.number);
+			p.ChangeWeapon (p.wp.number);
 		}
 		FillWeaponList ();
 
@@ -158,7 +158,7 @@ public class GM : MonoBehaviour {
 		player.weaponID = w.ID;
 		w.isEquip = true;
 		player.currentAmmoCount = w.shells;
-		player.ChangeWeapos (w.number);
+		player.ChangeWeapon (w.number);
 		FillWeaponList ();
 	}
 }

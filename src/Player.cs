@@ -337,7 +337,7 @@ public class Player : MonoBehaviour {
 	/// <summary>
 	/// A number outside the array hides every weapon.
 	/// </summary>
-	public void ChangeWeapos(int number){
+	public void ChangeWeapon(int number){
 		for (int i = 0; i < Weapons.Length; i++) {
 			if (i != number) {
 				Weapons[i].SetActive(false);
