@@ -249,8 +249,7 @@ public class Player : MonoBehaviour {
 		selfTransform = transform;
 		// Integer Random.Range excludes its upper bound, so the index is 0..9 and the value is
 		// 1..4.
-		int ss = Random.Range(0, ssList.Length);
-		specialAbilityIndex = ss;
+		specialAbilityIndex = Random.Range(0, ssList.Length);
 		ssList[specialAbilityIndex] = Random.Range(1, 5); 
 		specialAbility = ssName [specialAbilityIndex];
 		specialAbilityValue = ssList[specialAbilityIndex];
@@ -293,17 +292,16 @@ public class Player : MonoBehaviour {
 
 	Sprite RandomHead(){
 		// Picks 0..4, so Heads needs at least five entries.
-		int a = Random.Range(0, 5);
-		headId = a;
+		headId = Random.Range(0, 5);
 
 		for (int i = 0; i < this.Heads.Length; i++) {
-			if (i == a) {
+			if (i == headId) {
 				Heads[i].SetActive(true);
 			} else {
 				Heads[i].SetActive(false);
 			}
 		}
-		return Heads [a].GetComponent<SpriteRenderer>().sprite;
+		return Heads [headId].GetComponent<SpriteRenderer>().sprite;
 	} 
 
 	Sprite RandomHead(int num){
