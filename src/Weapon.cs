@@ -72,22 +72,21 @@ public class Weapon : MonoBehaviour {
 	public void Generate(){
 		gm = FindObjectOfType<GM> ();
 		ID = Random.Range (0, 100000);
-		int a = Random.Range (0, 6);
+		number = Random.Range (0, allTypes.Length);
 		// Level is the square root of the day, rounded down, so day 10 gives level 3. Day 0 gives
 		// level 0 and zero damage.
 		level = (int)Mathf.Pow(gm.DaysNumber, 0.5f);
-		number = a;
 		exp = 100 * gm.DaysNumber;
-		type = allTypes [a];
-		weaponName = allweaponNames [a];
-		animation = allAnimation [a];
-		baseDamage = allBaseDamage [a];
+		type = allTypes [number];
+		weaponName = allweaponNames [number];
+		animation = allAnimation [number];
+		baseDamage = allBaseDamage [number];
 		// Rounded up. For example, base 6 × level 3 × coeff 1.2 = 21.6, which becomes 22.
 		Damage = Mathf.CeilToInt(baseDamage * level * gm.damageCoeff);
-		shells = allShells [a];
-		reload = allReloads [a];
-		speed = allSpeeds [a];
-		Image = gm.WeaponsImages [a];
+		shells = allShells [number];
+		reload = allReloads [number];
+		speed = allSpeeds [number];
+		Image = gm.WeaponsImages [number];
 	}
 	public void Generate(int n){
 		gm = FindObjectOfType<GM> ();
