@@ -35,10 +35,10 @@ public class ZombiController : MonoBehaviour {
 		anim.Play ("ZombieWalk");
 		sr = GetComponentsInChildren<SpriteRenderer>();
 		gm = FindObjectOfType<GM> ();
-		foreach (SpriteRenderer i in sr) {
+		foreach (SpriteRenderer spriteRenderer in sr) {
 			// Offsets every child renderer so zombies from different spawn lanes draw in a
 			// separate sorting band.
-			i.sortingOrder += Layer;
+			spriteRenderer.sortingOrder += Layer;
 		}
 		if (zombieBoss) {
 			Health = gm.healthIncreaseMultiplier * gm.DaysNumber * gm.zombieBossHpMultiplier;
