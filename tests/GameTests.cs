@@ -4,7 +4,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // The engine stand-in keeps its state in statics, so every test lives in this one class and runs alone.
-public class JobTests {
+public class GameTests {
 	static GM NewGame (bool soldiersOff = false) {
 		Host.Open ();
 		Host.Do ("new");
